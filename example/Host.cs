@@ -125,10 +125,10 @@ public static class Host {
 		return s.ToString().TrimEnd();
 	}
 
-	/// <summary>The object's position and the public fields of its scripts, as the inspector shows them.</summary>
+	/// <summary>The object's position and the public fields of its components, as the inspector shows them.</summary>
 	static string Inspect(GameObject g) {
 		var s = new StringBuilder(g.name + " at " + g.transform.position + ", turned " + g.transform.eulerAngles + "\n");
-		foreach (MonoBehaviour b in g.GetComponents<MonoBehaviour>()) {
+		foreach (Component b in g.GetComponents<Component>().Where(c => !(c is Transform))) {
 			foreach (FieldInfo f in b.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)) {
 				s.Append(b.GetType().Name + "." + f.Name + " = " + Show(f.GetValue(b)) + "\n");
 			}
@@ -141,6 +141,7 @@ public static class Host {
 		case null: return "null";
 		case Object o: return o ? o.name : "null";
 		case string text: return '"' + text + '"';
+		case WheelFrictionCurve curve: return "extremumSlip " + curve.extremumSlip;
 		case IEnumerable list: return "[" + string.Join(", ", list.Cast<object>().Select(Show)) + "]";
 		default: return Convert.ToString(value, CultureInfo.InvariantCulture);
 		}

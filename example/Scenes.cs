@@ -107,6 +107,7 @@ public static partial class Scenes {
 			carro._travoesVisual = Obj("travoes", g.transform, 0, 0.5f, -2);
 			carro._travoesVisual.SetActive(false);
 			Obj("espacoCarga", g.transform, 0, 1.5f, -1);
+			carro.txt_rpm = Label("txt_rpm", g.transform);
 			carros[c] = g;
 		}
 		return carros;

@@ -291,7 +291,7 @@ public class LevelControl : MonoBehaviour {
 					missionTerminated = true;
 					Time.timeScale = 1;
 					if (mensagensSucesso.Length > 0) {
-						Text txtMessage = missionDone.GetComponentInChildren<Text> ();
+						Text txtMessage = missionDone.GetComponentInChildren<Text> (true);
 						txtMessage.text = mensagensSucesso [Random.Range (0, mensagensSucesso.Length)];
 					}
 					missionDone.SetActive (true);

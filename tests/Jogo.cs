@@ -29,8 +29,10 @@ static class Jogo
 	}
 
 	/// <summary>A new player, with these saved values, in the named scene of the example.</summary>
-	public static void Novo(string scene, bool android = false, string nome = null, float dinheiro = 0, int missao = 0) {
+	public static void Novo(string scene, bool android = false, string nome = null, float dinheiro = 0, int missao = 0, int cena = 1, int carro = 0) {
 		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetInt("cena", cena);
+		PlayerPrefs.SetInt("carroAtual", carro);
 		if (nome != null) { PlayerPrefs.SetString("nome", nome); }
 		PlayerPrefs.SetFloat("dinheiro", dinheiro);
 		PlayerPrefs.SetInt("missao", missao);
@@ -54,6 +56,12 @@ static class Jogo
 		Time.timeScale = 1;
 		cena = build;
 		Engine.Load("teste");
+	}
+
+	/// <summary>A level of the example, as a player named Ana who picked it in the mission list.</summary>
+	public static GameObject Nivel(int missao, int carro = 0, bool android = false) {
+		Novo(missao <= 6 ? "cena1" : "cena7", android, "Ana", cena: (missao - 1) % 6 + 1, carro: carro);
+		return Host.Find("carros" + carro + "(Clone)");
 	}
 
 	public static string Cena() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;

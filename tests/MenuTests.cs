@@ -30,7 +30,7 @@ public class MenuTests
 		Jogo.Faz("toggle ligarDesligarSom off", "pick opcoesGraficas 1");
 		Assert.True(AudioListener.pause);
 		Assert.Equal(1, QualitySettings.GetQualityLevel());
-		Assert.Contains("txtNome: Ana", Jogo.Faz("type tbNome  Ana ", "click btOk"));
+		Assert.Contains("txtNome: Eva", Jogo.Faz("type tbNome  Eva ", "click btOk"));
 		Assert.False(controlaDadosJogador.instance.getSom());
 
 		Jogo.Novo("cenaNome");
