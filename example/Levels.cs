@@ -108,12 +108,7 @@ public static partial class Scenes {
 		autonomo.AddComponent<Rigidbody>().mass = 1000;
 		autonomo.AddComponent<BoxCollider>().size = new Vector3(2, 1, 4);
 		controla_carro_autonomo carroAutonomo = autonomo.AddComponent<controla_carro_autonomo>();
-		carroAutonomo.rodas = new Transform[4];
-		for (int r = 0; r < 4; r++) {
-			GameObject roda = Obj("rodaAutonomo" + r, autonomo.transform, r % 2 == 0 ? -0.8f : 0.8f, 0, r < 2 ? 1.5f : -1.5f);
-			roda.AddComponent<WheelCollider>();
-			carroAutonomo.rodas[r] = roda.transform;
-		}
+		carroAutonomo.rodas = Rodas(autonomo.transform, "rodaAutonomo");
 		carroAutonomo._travoesVisual = Obj("travoes", autonomo.transform, 0, 0.5f, -2);
 		autonomo.AddComponent<percorrePontos>().parentPatrolPoints = patrulha;
 

@@ -96,12 +96,7 @@ public static partial class Scenes {
 			carro.preco = c * 500;
 			carro.capacidadeCargaMaxima = 350 + c * 350;
 			carro.velocidadeMaxima = 100 + c * 20;
-			carro.rodas = new Transform[4];
-			for (int r = 0; r < 4; r++) {
-				GameObject roda = Obj("roda" + r, g.transform, r % 2 == 0 ? -0.8f : 0.8f, 0, r < 2 ? 1.5f : -1.5f);
-				roda.AddComponent<WheelCollider>();
-				carro.rodas[r] = roda.transform;
-			}
+			carro.rodas = Rodas(g.transform, "roda");
 			GameObject luz = Obj("luz", g.transform, 0, 0.5f, 2);
 			luz.AddComponent<Light>().enabled = false;
 			carro._travoesVisual = Obj("travoes", g.transform, 0, 0.5f, -2);
@@ -111,6 +106,17 @@ public static partial class Scenes {
 			carros[c] = g;
 		}
 		return carros;
+	}
+
+	/// <summary>Four wheels with their colliders: 0 and 1 in front, 2 and 3 behind.</summary>
+	static Transform[] Rodas(Transform carro, string name) {
+		var rodas = new Transform[4];
+		for (int r = 0; r < 4; r++) {
+			GameObject roda = Obj(name + r, carro, r % 2 == 0 ? -0.8f : 0.8f, 0, r < 2 ? 1.5f : -1.5f);
+			roda.AddComponent<WheelCollider>();
+			rodas[r] = roda.transform;
+		}
+		return rodas;
 	}
 
 	static void Menu() {

@@ -83,7 +83,6 @@ namespace UnityEngine
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(a.n * b.n);
 		public static Vector3 operator *(Quaternion q, Vector3 v) => new Vector3(N.Vector3.Transform(v.n, q.n));
-		public override string ToString() => eulerAngles.ToString();
 	}
 
 	public struct Color

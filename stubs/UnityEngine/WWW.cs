@@ -29,8 +29,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isDone => request.IsCompleted;
-
 		/// <summary>A coroutine that yields this waits here until it is done.</summary>
 		internal void Wait() => request.Wait();
 
