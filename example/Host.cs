@@ -56,7 +56,8 @@ public static class Host {
 				if (button.interactable) { button.onClick.Invoke(); }
 				break;
 			case "type":
-				Find(w[1]).GetComponent<InputField>().text = line.Split(' ', 3).Length > 2 ? line.Split(' ', 3)[2] : "";
+				string[] text = line.Split(' ', 3);
+				Find(w[1]).GetComponent<InputField>().text = text.Length > 2 ? text[2] : "";
 				break;
 			case "toggle":
 				Find(w[1]).GetComponent<Toggle>().isOn = w[2] == "on";

@@ -124,7 +124,7 @@ namespace UnityEngine
 		public Mesh mesh = new Mesh();
 	}
 
-	public enum WrapMode { Once, Loop }
+	public enum WrapMode { Once }
 
 	public class Animation : Behaviour
 	{

@@ -91,8 +91,7 @@ namespace UnityEngine
 			}
 		}
 
-		static IEnumerable<MonoBehaviour> Live() => Scene().Where(g => g.activeInHierarchy)
-			.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled && b.awoken).ToList();
+		static IEnumerable<MonoBehaviour> Live() => Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled && b.awoken).ToList();
 
 		static void Message(string method) {
 			foreach (MonoBehaviour b in Live()) {
