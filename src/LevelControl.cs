@@ -105,6 +105,7 @@ public class LevelControl : MonoBehaviour {
 			instance = this;
 		} else if (instance != this) {
 			Destroy (gameObject);
+			return;
 		}
 
 		if (mensagemInicial != string.Empty && txtMensagem != null && tempoMensagem > 0) {
@@ -147,7 +148,7 @@ public class LevelControl : MonoBehaviour {
 			endPosition = pontosTerminar [ipontoTerminar];
 		}
 
-		if (marcadorEntrega != null) {
+		if (marcadorEntrega != null && endPosition != null) {
 			_marcadorEntrega = Instantiate (marcadorEntrega) as GameObject;
 			_marcadorEntrega.transform.position = endPosition.position;
 		}
@@ -222,6 +223,7 @@ public class LevelControl : MonoBehaviour {
 			txtMensagem.text = "Your car is too small";
 			txtMensagem.enabled = true;
 			txtMensagem.color = Color.red;
+			missionTerminated = true;
 			// Time scale is reset to 1 because Invoke runs on scaled time and would never fire
 			// while the game is paused.
 			Time.timeScale = 1;

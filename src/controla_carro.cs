@@ -279,7 +279,6 @@ public class controla_carro : MonoBehaviour {
 					abranda = abrandaForaEstrada;
 				}
 			}
-			potencia *= abranda;
 		}
 
 		//aplicar o motor e travoes
@@ -300,8 +299,8 @@ public class controla_carro : MonoBehaviour {
 			rodasColliders[2].brakeTorque = travoes;
 			rodasColliders[3].brakeTorque = travoes;
 
-			rodasColliders[2].motorTorque = potencia;
-			rodasColliders[3].motorTorque = potencia;
+			rodasColliders[2].motorTorque = potencia * abranda;
+			rodasColliders[3].motorTorque = potencia * abranda;
 		} else { //tração à frente
 
 			rodasColliders[0].brakeTorque = travoes;
@@ -309,8 +308,8 @@ public class controla_carro : MonoBehaviour {
 			rodasColliders[2].brakeTorque = travoes;
 			rodasColliders[3].brakeTorque = travoes;
 
-			rodasColliders[0].motorTorque = potencia;
-			rodasColliders[1].motorTorque = potencia;
+			rodasColliders[0].motorTorque = potencia * abranda;
+			rodasColliders[1].motorTorque = potencia * abranda;
 		}
 	}
 
@@ -377,8 +376,8 @@ public class controla_carro : MonoBehaviour {
 	}
 
 	public float getVelocidade() {
-		// Wheel circumference per minute converted to km/h, using the radius times 4 times pi.
-		float vel = tamanhoRoda * 4 * Mathf.PI * rpm * 60 / 1000;
+		// Wheel circumference (2 pi r) per minute converted to km/h.
+		float vel = tamanhoRoda * 2 * Mathf.PI * rpm * 60 / 1000;
 		return vel >= 0 ? vel : -vel;
 	}
 

@@ -262,9 +262,9 @@ public class controla_carro_autonomo : MonoBehaviour {
 	}
 
 	public float getVelocidade() {
-		// Radius times 4 times pi times rpm times 60 divided by 1000, always returned as a
+		// Radius times 2 times pi times rpm times 60 divided by 1000, always returned as a
 		// positive number.
-		float vel = tamanhoRoda * 4 * Mathf.PI * rpm * 60 / 1000;
+		float vel = tamanhoRoda * 2 * Mathf.PI * rpm * 60 / 1000;
 		return vel >= 0 ? vel : -vel;
 	}
 

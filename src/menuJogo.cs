@@ -37,8 +37,9 @@ public class menuJogo : MonoBehaviour {
 
 	public void voltarMenu() {
 		SceneManager.LoadScene("menu");
-		// Time scale is restored so the next scene does not start frozen.
+		// Time scale and sound are restored so the next scene does not start frozen or silent.
 		Time.timeScale = 1;
+		estadoSom(opcaoSom.isOn);
 	}
 
 	public void ligarDesligarSom(bool valor) {

@@ -35,7 +35,7 @@ public class menuNome : MonoBehaviour {
 			// "*" is not allowed in names.
 			if (nome.Contains("*")) {
 				txtErro.text = "Your name can't have *";
-			} else if (controlaDadosJogador.instance.pontuacoes.nomeExiste(nome)) {
+			} else if (nome != nomeAnterior && controlaDadosJogador.instance.pontuacoes.nomeExiste(nome)) {
 				txtErro.text = "Name already exists";
 			} else {
 				controlaDadosJogador.instance.setNome(nome);

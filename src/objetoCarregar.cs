@@ -21,6 +21,7 @@ public class objetoCarregar : MonoBehaviour {
 	private Canvas canvas;
 	public float tempoVidaDepoisDeCair;
 	bool primeiraVezCai = true;
+	bool partiu;
 
 
 	// Use this for initialization
@@ -80,14 +81,15 @@ public class objetoCarregar : MonoBehaviour {
 			} 
 		}
 
-		if (destroi && resistencia <= 0){
+		if (destroi && resistencia <= 0 && !partiu){
+			partiu = true;
 			//COLOCA O EFEITO
 			if (destroyEffect != null) {
 				Instantiate(destroyEffect,gameObject.transform.position,Quaternion.identity);
 			}
 
 			if (txtResistencia != null) {
-				Destroy(txtResistencia);
+				Destroy(txtResistencia.gameObject);
 			}
 			// Untagging stops other loads treating this one as an "Objeto".
 			gameObject.tag = "Untagged";

@@ -160,10 +160,11 @@ public class percorrePontos : MonoBehaviour {
 			return;
 		}
 		// The start point is chosen again on the first moving step, which repositions the car a
-		// second time.
+		// second time and turns it to its new target.
 		if (!start) {	//VER POR QUE PONTO COMEÇAR
 			start = true;
 			escolhePrimeiroPonto();
+			escolhePrimeiraRotacao();
 
 		}
 		//IR PARA PONTO SEGUINTE
@@ -195,7 +196,7 @@ public class percorrePontos : MonoBehaviour {
 		if(Time. time > (tempoUltimaAtualizacao + tempoAtualizaDirecao)){
 			Vector3 localTarget = new Vector3(patrolPoints[currentPoint].position.x, transform.position.y, patrolPoints[currentPoint].position.z);
 			Vector3 relativeVector = localTarget - transform.position;
-			float angle = AngleDir(transform.forward, relativeVector, transform.up);
+			float angle = Vector3.Angle(transform.forward, relativeVector) * Mathf.Sign(AngleDir(transform.forward, relativeVector, transform.up));
 
 			// Within folgaVolante the wheel stays centred; beyond it the wheel turns fully to 25
 			// degrees.

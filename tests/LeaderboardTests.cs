@@ -35,7 +35,9 @@ public class LeaderboardTests
 		controlaDadosJogador.instance.pontuacoes.AddNewHighscore("Gil", 10);
 		Jogo.Novo("cenaNome", nome: "Caio", dinheiro: 300);
 		Assert.Contains("txtErro: Name already exists", Jogo.Faz("type tbNome Gil", "click btOk"));
-		Jogo.Faz("type tbNome Duda", "click btOk");
+		Jogo.Faz("type tbNome Caio", "click btOk");
+		Assert.Equal("menu", Jogo.Cena());
+		Jogo.Faz("click cenaSettings", "type tbNome Duda", "click btOk");
 		string ecra = Pontuacoes();
 		Assert.Contains("Duda € 300", ecra);
 		Assert.DoesNotContain("Caio", ecra);

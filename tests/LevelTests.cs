@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityStandardAssets.Utility;
 using Xunit;
@@ -66,6 +67,11 @@ public class LevelTests
 		Assert.Equal(0, rodas[2].motorTorque);
 		Jogo.Faz("push carros0(Clone) 0 0 0", "move carros0(Clone) 25 0.5 50");
 		Assert.Equal(45, rodas[2].motorTorque);
+		// A slow frame takes two physics steps before the next Update.
+		MethodInfo passo = typeof(controla_carro).GetMethod("FixedUpdate", BindingFlags.Instance | BindingFlags.NonPublic);
+		passo.Invoke(carro.GetComponent<controla_carro>(), null);
+		passo.Invoke(carro.GetComponent<controla_carro>(), null);
+		Assert.Equal(45, rodas[2].motorTorque);
 		Jogo.Faz("move carros0(Clone) 0 0.5 130");
 		Assert.Equal("barco", carro.transform.parent.name);
 		Assert.Equal("barco", Host.Find("carga(Clone)").transform.parent.name);
@@ -96,6 +102,11 @@ public class LevelTests
 		Assert.True(Host.Find("explosao(Clone)"));
 		Jogo.Faz("wait 2");
 		Assert.Throws<System.ArgumentException>(() => Host.Find("explosao(Clone)"));
+
+		Jogo.Nivel(1);
+		Host.Find("carga(Clone)").GetComponent<objetoCarregar>().keepAlive = true;
+		Jogo.Faz("hit carga(Clone) carros0(Clone) 30", "hit carga(Clone) carros0(Clone) 120", "hit carga(Clone) carros0(Clone) 20");
+		Assert.Single(Object.FindObjectsOfType<destroiComTempo>());
 	}
 
 	[Fact]
@@ -108,13 +119,15 @@ public class LevelTests
 		Assert.Equal(1, Time.timeScale);
 		Assert.True(AudioListener.pause);
 		Assert.Equal(0, PlayerPrefs.GetInt("som"));
-		Jogo.Faz("click abrirMenu", "click voltarMenu");
+		Jogo.Faz("click abrirMenu", "toggle opcaoSom on", "click voltarMenu");
 		Assert.Equal("menu", Jogo.Cena());
 		Assert.Equal(1, Time.timeScale);
+		Assert.False(AudioListener.pause);
 	}
 
 	[Fact]
 	public void TrafficCarFollowsItsWaypoints() {
+		Random.InitState(1);
 		Jogo.Nivel(1);
 		Jogo.Faz("wait 1");
 		GameObject autonomo = Host.Find("carroAutonomo");
@@ -122,6 +135,7 @@ public class LevelTests
 		var carro = autonomo.GetComponent<controla_carro_autonomo>();
 		int atual = System.Array.FindIndex(pontos.patrolPoints, p => Vector3.Distance(p.position, autonomo.transform.position) < 0.1f);
 		Vector3 proximo = pontos.patrolPoints[(atual + 1) % 4].position;
+		Assert.Equal(0, Vector3.Angle(autonomo.transform.forward, proximo - autonomo.transform.position), 1);
 		Assert.Equal(Vector3.Distance(proximo, autonomo.transform.position), pontos.distanciaProximoPonto, 1);
 		Assert.Equal(120, carro.potencia, 1);
 		Vector3 meio = (proximo + autonomo.transform.position) / 2;

@@ -38,6 +38,8 @@ namespace UnityEngine
 
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static float Dot(Vector3 a, Vector3 b) => N.Vector3.Dot(a.n, b.n);
+		public static float Angle(Vector3 from, Vector3 to) =>
+			from.magnitude * to.magnitude < 1e-15f ? 0 : (float) Math.Acos(Mathf.Clamp(Dot(from, to) / (from.magnitude * to.magnitude), -1, 1)) * Mathf.Rad2Deg;
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(N.Vector3.Cross(a.n, b.n));
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => new Vector3(N.Vector3.Lerp(a.n, b.n, Mathf.Clamp01(t)));
 		public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
@@ -103,6 +105,7 @@ namespace UnityEngine
 		public const float PI = (float) Math.PI;
 		public const float Deg2Rad = PI / 180, Rad2Deg = 180 / PI;
 		public static float Abs(float f) => Math.Abs(f);
+		public static float Sign(float f) => f >= 0 ? 1 : -1;
 		public static float Sin(float f) => (float) Math.Sin(f);
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0, 1);
@@ -117,7 +120,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static readonly System.Random random = new System.Random();
+		static System.Random random = new System.Random();
+		public static void InitState(int seed) => random = new System.Random(seed);
 		/// <summary>The maximum is excluded, and min is given back when max is not above it.</summary>
 		public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
 	}
