@@ -38,8 +38,10 @@ namespace UnityEngine
 
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public static float Dot(Vector3 a, Vector3 b) => N.Vector3.Dot(a.n, b.n);
-		public static float Angle(Vector3 from, Vector3 to) =>
-			from.magnitude * to.magnitude < 1e-15f ? 0 : (float) Math.Acos(Mathf.Clamp(Dot(from, to) / (from.magnitude * to.magnitude), -1, 1)) * Mathf.Rad2Deg;
+		public static float Angle(Vector3 from, Vector3 to) {
+			float lengths = from.magnitude * to.magnitude;
+			return lengths < 1e-15f ? 0 : (float) Math.Acos(Mathf.Clamp(Dot(from, to) / lengths, -1, 1)) * Mathf.Rad2Deg;
+		}
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(N.Vector3.Cross(a.n, b.n));
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => new Vector3(N.Vector3.Lerp(a.n, b.n, Mathf.Clamp01(t)));
 		public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
