@@ -149,7 +149,7 @@ public class LevelControl : MonoBehaviour {
 		}
 
 		if (marcadorEntrega != null && endPosition != null) {
-			_marcadorEntrega = Instantiate (marcadorEntrega) as GameObject;
+			_marcadorEntrega = Instantiate (marcadorEntrega);
 			_marcadorEntrega.transform.position = endPosition.position;
 		}
 
@@ -179,7 +179,7 @@ public class LevelControl : MonoBehaviour {
 			pivot.localPosition = new Vector3 (0, 0, 0);
 
 			Vector3 posicao = new Vector3 (0, altura_seta, distancia_seta);
-			goSetaDirecao = Instantiate (setaDirecao, posicao, Quaternion.identity) as GameObject;
+			goSetaDirecao = Instantiate (setaDirecao, posicao, Quaternion.identity);
 			goSetaDirecao.transform.parent = pivot.transform;
 			goSetaDirecao.transform.localPosition = posicao;
 		}
@@ -193,13 +193,13 @@ public class LevelControl : MonoBehaviour {
         {
             // Rain is parented to the car so it follows the player instead of covering the whole
             // map.
-            _chuva = Instantiate(chuvaPrefab, _carro.transform.position, Quaternion.identity) as GameObject;
+            _chuva = Instantiate(chuvaPrefab, _carro.transform.position, Quaternion.identity);
             _chuva.transform.parent = _carro.transform;
         }
 
         if (neva && nevePrefab)
         {
-            _neve = Instantiate(nevePrefab, _carro.transform.position, Quaternion.identity) as GameObject;
+            _neve = Instantiate(nevePrefab, _carro.transform.position, Quaternion.identity);
             _neve.transform.parent = _carro.transform;
         }
 
@@ -214,7 +214,7 @@ public class LevelControl : MonoBehaviour {
 	void selecionaCarroAtual(){
 		carroAtual = controlaDadosJogador.instance.getCarroAtual ();
 
-		_carro = Instantiate (carros [carroAtual], startPosition.transform.position, startPosition.transform.rotation) as controla_carro;
+		_carro = Instantiate (carros [carroAtual], startPosition.transform.position, startPosition.transform.rotation);
 		_carro.txt_velocidade = txtVelocidade;
 
 		// A car whose capacity is below the cargo weight fails the mission and returns to the menu

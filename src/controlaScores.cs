@@ -19,7 +19,7 @@ public class controlaScores : MonoBehaviour {
 
 	public Highscore[] highscoresList;
 
-	public UnityEngine.UI.Text[] txtPontuacoes;
+	public Text[] txtPontuacoes;
 
 	const char delimiter = '|';
 	const char lineSplitter = '\n';

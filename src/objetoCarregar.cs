@@ -33,7 +33,7 @@ public class objetoCarregar : MonoBehaviour {
 		// The label is created only for breakable loads with a template; it needs a Canvas in the
 		// scene.
 		if (destroi && txtResistencia == null && txtmodelo!= null) {
-			txtResistencia = Instantiate(txtmodelo) as Text;
+			txtResistencia = Instantiate(txtmodelo);
 			txtResistencia.transform.SetParent(canvas.transform,false);
 			txtResistencia.text = resistencia.ToString();
 			txtResistencia.transform.SetAsFirstSibling();
