@@ -37,9 +37,9 @@ public class MoverCarril : MonoBehaviour {
     void Play(bool forward = true)
     {
         //get the normalized unit to add on to the transition
-        float percpersec = (carril.nodes[currentSeg + 1].position - carril.nodes[currentSeg].position).magnitude;
+        float segmentLength = (carril.nodes[currentSeg + 1].position - carril.nodes[currentSeg].position).magnitude;
         //movement per frame / distance of current segment * speed
-        float unit = Time.deltaTime * 1.0f / percpersec * speed;
+        float unit = Time.deltaTime / segmentLength * speed;
 
 
         transition += forward ? unit : -unit;

@@ -67,8 +67,8 @@ public class menuNome : MonoBehaviour {
 	public void setQualidadeGrafica(int iEscolha) {
 		// Only the number of entries is used: a choice inside 0..5 sets that quality level,
 		// anything else changes nothing.
-		string[] reformulationList = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
-		for (int i = 0; i < reformulationList.Length; i++) {
+		string[] nomesQualidade = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
+		for (int i = 0; i < nomesQualidade.Length; i++) {
 			if (i == iEscolha) {
 				// True also applies the expensive changes, such as anti-aliasing, right away.
 				QualitySettings.SetQualityLevel(i, true);
