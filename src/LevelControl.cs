@@ -176,7 +176,7 @@ public class LevelControl : MonoBehaviour {
 			pivot = new GameObject ().transform;
 			pivot.name = "pivot_da_seta";
 			pivot.parent = _carro.transform;
-			pivot.localPosition = new Vector3 (0, 0, 0);
+			pivot.localPosition = Vector3.zero;
 
 			Vector3 posicao = new Vector3 (0, altura_seta, distancia_seta);
 			goSetaDirecao = Instantiate (setaDirecao, posicao, Quaternion.identity);
@@ -353,7 +353,7 @@ public class LevelControl : MonoBehaviour {
 				Rect rect = new Rect (0, 0, w, h * 2 / 100);
 				style.alignment = TextAnchor.UpperLeft;
 				style.fontSize = h * 2 / 100;
-				style.normal.textColor = new Color (1.0f, 0.0f, 0.0f, 1.0f);
+				style.normal.textColor = Color.red;
 				string text = "You should consider changing the video settings";
 				GUI.Label (rect, text, style);
 			}

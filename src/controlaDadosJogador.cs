@@ -34,7 +34,7 @@ public class controlaDadosJogador : MonoBehaviour {
 
 	public bool getSom(){
 		// Sound defaults to on when no value was ever saved.
-		return PlayerPrefs.GetInt ("som", 1) == 1 ? true : false;
+		return PlayerPrefs.GetInt ("som", 1) == 1;
 	}
 
 
@@ -74,16 +74,13 @@ public class controlaDadosJogador : MonoBehaviour {
 
 	public string getEstadoCarros(){
 		// Each character is one car's lock state; by default only car 0 is unlocked.
-		string temp="10000";
-		return PlayerPrefs.GetString ("estadoCarros", temp);
+		return PlayerPrefs.GetString ("estadoCarros", "10000");
 	}
 
 
 	public int getEstadoCarro(int n){
-		string temp=getEstadoCarros();
 		// n must be below the string's length or Substring throws.
-		int valor = int.Parse( temp.Substring(n, 1));
-		return valor;
+		return int.Parse( getEstadoCarros().Substring(n, 1));
 	}
 
 	public void desbloqueaCarro(int n){
@@ -96,8 +93,7 @@ public class controlaDadosJogador : MonoBehaviour {
 	}
 
 	public int getUltimaMissao(){
-		int missao = PlayerPrefs.GetInt ("missao", 0);
-		return missao;
+		return PlayerPrefs.GetInt ("missao", 0);
 	}
 
 	//guarda última missão

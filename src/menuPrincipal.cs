@@ -47,7 +47,7 @@ public class menuPrincipal : MonoBehaviour {
 
 	void mostraDadosJogador () {
 		txtDinheiro.text = controlaDadosJogador.instance.getDinheiro() + "€";
-		txtNome.text = controlaDadosJogador.instance.getNome() + "";
+		txtNome.text = controlaDadosJogador.instance.getNome();
 	}
 
 	public void continuarJogo () {

@@ -120,8 +120,7 @@ public class percorrePontos : MonoBehaviour {
 		if (patrolPoints[currentPoint] == null) {
 			return 0f;
 		}
-		float distance = Vector3.Distance(transform.position, patrolPoints[currentPoint].position);
-		return distance;
+		return Vector3.Distance(transform.position, patrolPoints[currentPoint].position);
 	}
 
 	void FixedUpdate () {
@@ -255,8 +254,7 @@ public class percorrePontos : MonoBehaviour {
 	//-1 ESQUERDA, +1 DIREITA
 	private float AngleDir(Vector3 fwd, Vector3 targetDir, Vector3 up) {
 		Vector3 perp = Vector3.Cross(fwd, targetDir);
-		float dir = Vector3.Dot(perp, up);
-		return dir;
+		return Vector3.Dot(perp, up);
 	}
 
 
