@@ -1,26 +1,26 @@
-using System;
+using UnityEngine;
 
 namespace UnityStandardAssets.Utility
 {
 	/// <summary>
 	/// Follow camera that stays behind the target at a fixed distance, damping only yaw and height.
 	/// </summary>
-	public class SmoothFollow : UnityEngine.MonoBehaviour
+	public class SmoothFollow : MonoBehaviour
 	{
 		// The target we are following
-		[UnityEngine.SerializeField]
-		public UnityEngine.Transform target;
+		[SerializeField]
+		public Transform target;
 
-		[UnityEngine.SerializeField]
+		[SerializeField]
 		private float rotationDamping;
 
-		[UnityEngine.SerializeField]
+		[SerializeField]
 		private float heightDamping;
 
-		[UnityEngine.SerializeField]
+		[SerializeField]
 		private float distance = 10.0f;
 
-		[UnityEngine.SerializeField]
+		[SerializeField]
 		private float height = 5.0f;
 		public string tagToFollow = string.Empty;
 
@@ -31,7 +31,7 @@ namespace UnityStandardAssets.Utility
 			if (target == null && tagToFollow != string.Empty) {
 				// FindGameObjectWithTag returns null when nothing carries the tag, so the property
 				// access then throws.
-				target = UnityEngine.GameObject.FindGameObjectWithTag (tagToFollow).transform;
+				target = GameObject.FindGameObjectWithTag (tagToFollow).transform;
 			}
 		}
 
@@ -51,23 +51,23 @@ namespace UnityStandardAssets.Utility
 			float currentHeight = transform.position.y;
 
 			// Damp the rotation around the y-axis
-			currentRotationAngle = UnityEngine.Mathf.LerpAngle (currentRotationAngle, wantedRotationAngle, rotationDamping*UnityEngine.Time.deltaTime);
+			currentRotationAngle = Mathf.LerpAngle (currentRotationAngle, wantedRotationAngle, rotationDamping*Time.deltaTime);
 
 			// Damp the height
-			currentHeight = UnityEngine.Mathf.Lerp( currentHeight, wantedHeight, heightDamping*UnityEngine.Time.deltaTime);
+			currentHeight = Mathf.Lerp( currentHeight, wantedHeight, heightDamping*Time.deltaTime);
 
 			// Convert the angle into a rotation
-			UnityEngine.Quaternion currentRotation = UnityEngine.Quaternion.Euler(0, currentRotationAngle, 0);
+			Quaternion currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
 
 			// Set the position of the camera on the x-z plane to:
 			// distance meters behind the target
 			transform.position = target.position;
 			// Moves back along the damped yaw, so the camera swings behind the car gradually when
 			// it turns.
-			transform.position -= currentRotation * UnityEngine.Vector3.forward * distance;
+			transform.position -= currentRotation * Vector3.forward * distance;
 
 			// Set the height of the camera
-			transform.position =  new UnityEngine.Vector3( transform.position.x,currentHeight, transform.position.z);
+			transform.position =  new Vector3( transform.position.x,currentHeight, transform.position.z);
 
 			// Always look at the target
 			transform.LookAt(target);
